@@ -299,33 +299,33 @@ public class ChessManager : MonoBehaviour
                     // history, not the undone one.
                     if (Game.MoveHistory.Last != null)
                     {
-                        switch (Game.MoveHistory.Last.EnemyStatus)
+                        switch (Game.MoveHistory.Last.Status)
                         {
                             case Player.PlayerStatusNames.InCheck:
-                                if (Game.MoveHistory.Last.Piece.Player.Colour == Colour.Black)
+                                if (Game.MoveHistory.Last.Piece.Player.Colour == Player.PlayerColourNames.Black)
                                     blackKing.GetComponent<PieceBehaviourScript>().InCheck = true;
                                 else
                                     whiteKing.GetComponent<PieceBehaviourScript>().InCheck = true;
                                 break;
 
                             default:
-                                if (Game.MoveHistory.Last.Piece.Player.Colour == Colour.Black)
+                                if (Game.MoveHistory.Last.Piece.Player.Colour == Player.PlayerColourNames.Black)
                                     blackKing.GetComponent<PieceBehaviourScript>().InCheck = false;
                                 else
                                     whiteKing.GetComponent<PieceBehaviourScript>().InCheck = false;
                                 break;
                         }
-                        switch (Game.MoveHistory.Last.Status)
+                        switch (Game.MoveHistory.Last.EnemyStatus)
                         {
                             case Player.PlayerStatusNames.InCheck:
-                                if (Game.MoveHistory.Last.Piece.Player.Colour == Colour.Black)
+                                if (Game.MoveHistory.Last.Piece.Player.Colour == Player.PlayerColourNames.Black)
                                     whiteKing.GetComponent<PieceBehaviourScript>().InCheck = true;
                                 else
                                     blackKing.GetComponent<PieceBehaviourScript>().InCheck = true;
                                 break;
 
                             default:
-                                if (Game.MoveHistory.Last.Piece.Player.Colour == Colour.Black)
+                                if (Game.MoveHistory.Last.Piece.Player.Colour == Player.PlayerColourNames.Black)
                                     whiteKing.GetComponent<PieceBehaviourScript>().InCheck = false;
                                 else
                                     blackKing.GetComponent<PieceBehaviourScript>().InCheck = false;
@@ -401,19 +401,19 @@ public class ChessManager : MonoBehaviour
                         pieces[move.PieceCaptured.IdentifierCode].GetComponent<Renderer>().enabled = false;
                     }
                 }
-                // EnemyStatus marks the mover's own king and Status marks the opponent's. A mate
+                // Status marks the mover's own king and EnemyStatus marks the opponent's. A mate
                 // on either side sets eofg, which stops further computer moves.
-                switch (move.EnemyStatus)
+                switch (move.Status)
                 {
                     case Player.PlayerStatusNames.InCheck:
-                        if (move.Piece.Player.Colour == Colour.Black)
+                        if (move.Piece.Player.Colour == Player.PlayerColourNames.Black)
                             blackKing.GetComponent<PieceBehaviourScript>().InCheck = true;
                         else
                             whiteKing.GetComponent<PieceBehaviourScript>().InCheck = true;
                         break;
 
                     case Player.PlayerStatusNames.InCheckMate:
-                        if (move.Piece.Player.Colour == Colour.Black)
+                        if (move.Piece.Player.Colour == Player.PlayerColourNames.Black)
                             blackKing.GetComponent<PieceBehaviourScript>().InCheckMate = true;
                         else
                             whiteKing.GetComponent<PieceBehaviourScript>().InCheckMate = true;
@@ -421,23 +421,23 @@ public class ChessManager : MonoBehaviour
                         break;
 
                     default:
-                        if (move.Piece.Player.Colour == Colour.Black)
+                        if (move.Piece.Player.Colour == Player.PlayerColourNames.Black)
                             blackKing.GetComponent<PieceBehaviourScript>().InCheck = false;
                         else
                             whiteKing.GetComponent<PieceBehaviourScript>().InCheck = false;
                         break;
                 }
-                switch (move.Status)
+                switch (move.EnemyStatus)
                 {
                     case Player.PlayerStatusNames.InCheck:
-                        if (move.Piece.Player.Colour == Colour.Black)
+                        if (move.Piece.Player.Colour == Player.PlayerColourNames.Black)
                             whiteKing.GetComponent<PieceBehaviourScript>().InCheck = true;
                         else
                             blackKing.GetComponent<PieceBehaviourScript>().InCheck = true;
                         break;
 
                     case Player.PlayerStatusNames.InCheckMate:
-                        if (move.Piece.Player.Colour == Colour.Black)
+                        if (move.Piece.Player.Colour == Player.PlayerColourNames.Black)
                             whiteKing.GetComponent<PieceBehaviourScript>().InCheckMate = true;
                         else
                             blackKing.GetComponent<PieceBehaviourScript>().InCheckMate = true;
@@ -445,7 +445,7 @@ public class ChessManager : MonoBehaviour
                         break;
 
                     default:
-                        if (move.Piece.Player.Colour == Colour.Black)
+                        if (move.Piece.Player.Colour == Player.PlayerColourNames.Black)
                             whiteKing.GetComponent<PieceBehaviourScript>().InCheck = false;
                         else
                             blackKing.GetComponent<PieceBehaviourScript>().InCheck = false;

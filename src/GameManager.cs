@@ -685,9 +685,8 @@ public class GameManager : MonoBehaviour, RealTimeMultiplayerListener
             if (moves.Count != 0 && movesCount != 0 && count != 0)
             {
                 int iC = chessManager.UndoMove();
-                // A returned code of 0 or less is treated as no capture, so that piece is not
-                // cleared from the captured display.
-                if (iC > 0)
+                // A returned code of -1 means no capture; 0 is the white queen's rook.
+                if (iC >= 0)
                 {
                     if (iC < 16)
                     {

@@ -292,7 +292,7 @@ public class PieceBehaviourScript : MonoBehaviour
 				
 				
 			}
-			else if ((int)piece.Player.Intellegence == (int)Player.Intellegences.Human && piece.Player == Game.PlayerToPlay)
+			else if ((int)piece.Player.Intellegence == (int)Player.PlayerIntellegenceNames.Human && piece.Player == Game.PlayerToPlay)
 			{
 				//Desleect every other piece
 				PieceBehaviourScript[] pieces = piecesBehaviour.GetComponentsInChildren<PieceBehaviourScript>();

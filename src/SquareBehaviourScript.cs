@@ -55,7 +55,7 @@ public class SquareBehaviourScript : MonoBehaviour
 		{
 			// The highlight colour follows the engine square's colour, so Square must be set
 			// before the square is selected.
-			renderer.material = (square.Colour == ChessEngine.Model.Piece.Colour.White) ? parent.matWhiteSelected : parent.matBlackSelected;	
+			renderer.material = (square.Colour == ChessEngine.Model.Player.PlayerColourNames.White) ? parent.matWhiteSelected : parent.matBlackSelected;	
 		}
 	}
 
@@ -133,7 +133,7 @@ public class SquareBehaviourScript : MonoBehaviour
 				selected = value;
 				
 				// Deselecting puts back the material stored in Start or SetMaterial.
-				renderer.material = (value ? ((square.Colour == ChessEngine.Model.Piece.Colour.White) ? parent.matWhiteSelected : parent.matBlackSelected) : mat);
+				renderer.material = (value ? ((square.Colour == ChessEngine.Model.Player.PlayerColourNames.White) ? parent.matWhiteSelected : parent.matBlackSelected) : mat);
 			}
 		}
 	}
