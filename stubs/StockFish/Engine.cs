@@ -29,6 +29,10 @@ namespace StockFish
                 { "Weakness", new Option("false") }     // "true": a random one of the best MultiPV moves
             };
 
+            internal OptionsMap()
+            {
+            }
+
             public Option this[string name]
             {
                 get { return options[name]; }
@@ -62,6 +66,10 @@ namespace StockFish
 
         public class MainThread
         {
+            internal MainThread()
+            {
+            }
+
             // A search polls Search.Signals.stop, so it needs no waking.
             public void notify_one()
             {

@@ -20,6 +20,10 @@ namespace ChessEngine.Model
             PromotionToKnight
         }
 
+        internal Move()
+        {
+        }
+
         public Square From { get; private set; }
         public Square To { get; private set; }
         public Piece Piece { get; private set; }

@@ -14,6 +14,10 @@ namespace ChessEngine.Model.AI
         // The running search; null when not thinking.
         volatile Searcher search;
 
+        internal Brain()
+        {
+        }
+
         // True from Game.Think until the move is in Game.MoveHistory (or the search is dropped).
         public bool IsThinking
         {
