@@ -39,7 +39,7 @@ namespace StockFish
                 int pick = weakness ? Random.Shared.Next(Math.Min(multiPV, scored.Count)) : 0;
                 BestMove = scored.Count == 0 ? "(none)" : ChessEngine.Core.Position.Uci(scored[pick].Move);
                 returned.Wait();
-                Thread.Sleep(10);
+                Thread.Sleep(50);
                 BoardPositionChanged?.Invoke();
             }) { IsBackground = true }.Start();
         }
