@@ -313,19 +313,19 @@ static class Program
             string material = MaterialName(p.gameObject);
             if (material.StartsWith("Piece_CheckMate"))
             {
-                mate += " " + p.name;
+                mate += " " + p.gameObject.name;
             }
             else if (material.StartsWith("Piece_Check"))
             {
-                check += " " + p.name;
+                check += " " + p.gameObject.name;
             }
             else if (material.StartsWith("Piece_Selected"))
             {
-                chosen += " " + p.name;
+                chosen += " " + p.gameObject.name;
             }
             if (Mathf.Abs(p.transform.position.x) > 9f)
             {
-                off += " " + p.name + (p.GetComponent<Renderer>().enabled ? "" : "(hidden)");
+                off += " " + p.gameObject.name + (p.GetComponent<Renderer>().enabled ? "" : "(hidden)");
             }
         }
         text.AppendLine("  selected squares:" + selected);
