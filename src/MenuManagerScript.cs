@@ -365,9 +365,9 @@ public class MenuManagerScript : MonoBehaviour
 	///////////////////////////////////////////////////////////////// SOUND
 	
 	public void SetAudioVolume() {
-		// Cycles the volume 0 → 0.333 → 0.666 → 0.999 → 0. The 0.999 threshold absorbs float
-		// rounding at the last step.
-		if(audio.volume + 0.333f < 0.999f)
+		// Cycles the volume 0 → 0.333 → 0.666 → 0.999 → 0, one step a speaker sprite. The last
+		// step sums to exactly 0.999f, which <= keeps.
+		if(audio.volume + 0.333f <= 0.999f)
 			audio.volume += 0.333f;
 		else
 			audio.volume = 0.0f;
