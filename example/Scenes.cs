@@ -243,7 +243,11 @@ static class Scenes
         }
 
         Window<SelectLevelWindowScript>(menus, "SelectLevel", skin, "Select Level", 455f, 455f, MenuWindowScript.Aligments.center_center);
-        Window<OptionsWindowScript>(menus, "Options", skin, "Options", 420f, 460f, MenuWindowScript.Aligments.center_center);
+        // The players sit side by side, as the game starts them (camera auto-rotation on), so the
+        // custom view's player position button first turns them face to face.
+        OptionsWindowScript options = Window<OptionsWindowScript>(menus, "Options", skin, "Options", 420f, 460f, MenuWindowScript.Aligments.center_center);
+        options.isFaceToFace = false;
+        options.isSideBySide = true;
         Window<GameResultWindowScript>(menus, "GameResult", skin, "Game Result", 420f, 230f, MenuWindowScript.Aligments.center_center);
         Window<ExitWindowScript>(menus, "ExitDialog", skin, "Exit", 310f, 160f, MenuWindowScript.Aligments.center_center);
         Window<LobbyWindowScript>(menus, "LobbyDialog", skin, "Online Game", 350f, 160f, MenuWindowScript.Aligments.center_center);
