@@ -9,22 +9,12 @@ public class GameEndTests
     // A human-vs-human game that doesn't turn the view, so taps can follow each other quickly.
     const string HumanGame = "<Setup BlackPlayer=\"Human\" CamAutoRotation=\"false\" />";
 
-    static void Autosave(GameRun run, string black, string moves)
-    {
-        string text = "WhiteIntellegence=Human\nBlackIntellegence=" + black + "\n";
-        foreach (string move in moves.Split(' '))
-        {
-            text += "Move=" + move + " 1000\n";
-        }
-        File.WriteAllText(run.PathOf("Autosave.chess"), text);
-    }
-
     [Fact]
     public void FoolsMateEndsTheGameAndNewGameStartsAnother()
     {
         using GameRun run = new GameRun();
         File.WriteAllText(run.PathOf("Options.chess"), HumanGame);
-        Autosave(run, "Human", "f2f3 e7e5 g2g4");
+        run.SaveGame("Human", "f2f3 e7e5 g2g4");
         string output = run.Play("wait 3", "tap d8", "tap h4", "wait 3", "board", "screen", "press New Game", "wait 1.5", "board", "screen");
 
         string[] boards = GameRun.After(output, "board").ToArray();
@@ -46,7 +36,7 @@ public class GameEndTests
     {
         using GameRun run = new GameRun();
         // The shortest known stalemate, but for White's last move, Qe6.
-        Autosave(run, "Computer", "e2e3 a7a5 d1h5 a8a6 h5a5 h7h5 h2h4 a6h6 a5c7 f7f6 c7d7 e8f7 d7b7 d8d3 b7b8 d3h7 b8c8 f7g6");
+        run.SaveGame("Computer", "e2e3 a7a5 d1h5 a8a6 h5a5 h7h5 h2h4 a6h6 a5c7 f7f6 c7d7 e8f7 d7b7 d8d3 b7b8 d3h7 b8c8 f7g6");
         string output = run.Play("wait 4", "tap c8", "tap e6", "wait 3", "screen", "press Restart Level", "wait 1.5", "board", "screen");
 
         string[] screens = GameRun.After(output, "screen").ToArray();
@@ -65,7 +55,7 @@ public class GameEndTests
     {
         using GameRun run = new GameRun();
         File.WriteAllText(run.PathOf("Options.chess"), HumanGame);
-        Autosave(run, "Human", "g1f3 g8f6 f3g1 f6g8 g1f3 g8f6 f3g1");
+        run.SaveGame("Human", "g1f3 g8f6 f3g1 f6g8 g1f3 g8f6 f3g1");
         // Ng8 brings back the start position a third time; the game counts the repeated moves and
         // shows the draw two plies later.
         string output = run.Play("wait 3", "tap f6", "tap g8", "wait 1.5", "tap g1", "tap f3", "wait 1.5", "tap g8", "tap f6", "wait 3",

@@ -27,6 +27,14 @@ sealed class GameRun : IDisposable
         return Path.Combine(Home, file);
     }
 
+    // A saved game for the next start: White human, Black as given, then the moves (UCI, separated
+    // by spaces), each with a clock of one second.
+    public void SaveGame(string black, string moves)
+    {
+        File.WriteAllLines(PathOf("Autosave.chess"), new[] { "WhiteIntellegence=Human", "BlackIntellegence=" + black }
+            .Concat(moves.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(move => "Move=" + move + " 1000")));
+    }
+
     // Starts the game on the script; Finish waits for it to end and gives its output.
     public Process Start(params string[] script)
     {

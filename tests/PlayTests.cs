@@ -10,22 +10,12 @@ public class PlayTests
     // A human-vs-human game that doesn't turn the view, so taps can follow each other quickly.
     const string HumanGame = "<Setup BlackPlayer=\"Human\" CamAutoRotation=\"false\" CapturedWindowShown=\"true\" />";
 
-    static void Autosave(GameRun run, string black, string moves)
-    {
-        string text = "WhiteIntellegence=Human\nBlackIntellegence=" + black + "\n";
-        foreach (string move in moves.Split(' '))
-        {
-            text += "Move=" + move + " 1000\n";
-        }
-        File.WriteAllText(run.PathOf("Autosave.chess"), text);
-    }
-
     [Fact]
     public void TapsOnABishopAndATargetCaptureWithCheck()
     {
         using GameRun run = new GameRun();
         File.WriteAllText(run.PathOf("Options.chess"), HumanGame);
-        Autosave(run, "Human", "e2e4 d7d5 f1b5 c7c6");
+        run.SaveGame("Human", "e2e4 d7d5 f1b5 c7c6");
         string output = run.Play("wait 3", "tap b5", "board", "tap c6", "wait 2", "board", "screen");
 
         string[] boards = GameRun.After(output, "board").ToArray();
@@ -52,7 +42,7 @@ public class PlayTests
             {
                 File.WriteAllText(runs[i].PathOf("Options.chess"), "<Setup Engine=\"" + engines[i] + "\" />");
                 // Past the first two plies, when Mouse and Squirrel search with the Stockfish port.
-                Autosave(runs[i], "Computer", "e2e4 e7e5 g1f3");
+                runs[i].SaveGame("Computer", "e2e4 e7e5 g1f3");
                 games[i] = runs[i].Start("wait 4", "board");
             }
             string[] outputs = games.Select(GameRun.Finish).ToArray();
@@ -102,7 +92,7 @@ public class PlayTests
     {
         using GameRun run = new GameRun();
         File.WriteAllText(run.PathOf("Options.chess"), HumanGame);
-        Autosave(run, "Human", "e2e4 d7d5");
+        run.SaveGame("Human", "e2e4 d7d5");
         string output = run.Play("wait 3", "tap e4", "tap d5", "wait 1.5", "screen", "press menu_undo", "wait 1.5", "board", "screen");
 
         string[] screens = GameRun.After(output, "screen").ToArray();

@@ -90,8 +90,7 @@ public class RulesTests
     static GameRun Replayed(params string[] moves)
     {
         GameRun run = new GameRun();
-        File.WriteAllLines(run.PathOf("Autosave.chess"), new[] { "WhiteIntellegence=Human", "BlackIntellegence=Human" }
-            .Concat(moves.Select((move, i) => "Move=" + move + " " + (i / 2 + 1) * 1000)));
+        run.SaveGame("Human", string.Join(" ", moves));
         return run;
     }
 

@@ -9,8 +9,7 @@ public class SessionTests
     public void InterstitialIsShownAfterAResult()
     {
         using GameRun run = new GameRun();
-        File.WriteAllText(run.PathOf("Autosave.chess"),
-            "WhiteIntellegence=Human\nBlackIntellegence=Human\nMove=f2f3 1000\nMove=e7e5 1000\nMove=g2g4 1000\n");
+        run.SaveGame("Human", "f2f3 e7e5 g2g4");
         string output = run.Play("wait 3", "tap d8", "tap h4", "wait 4");
 
         Assert.DoesNotContain("Ads: interstitial shown", GameRun.After(output, "wait 3")[0]);

@@ -44,7 +44,7 @@ public class WindowTests
     public void CustomViewButtonsAndTouchesMoveTheCamera()
     {
         using GameRun run = new GameRun();
-        File.WriteAllText(run.PathOf("Autosave.chess"), "WhiteIntellegence=Human\nBlackIntellegence=Human\n");
+        run.SaveGame("Human", "");
         string output = run.Play("wait 2", "key v", "wait 1",
             // Face to face: the view stays on White's side after White's move.
             "press view_player_position", "tap e2", "tap e4", "wait 2.5", "camera",
