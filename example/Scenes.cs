@@ -179,6 +179,8 @@ static class Scenes
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         camera.transform.parent = cameras.transform;
+        camera.transform.position = behaviour.views[0].position;
+        camera.transform.rotation = Quaternion.Euler(behaviour.views[0].rotation);
     }
 
     static CameraBehaviourScript.ViewProperty View(bool enabled, Vector3 position, Vector3 rotation, bool orthographic, Vector2 zoom, Vector2 panX, Vector2 panZ)
@@ -211,7 +213,7 @@ static class Scenes
             { "menu_main", "ShowMainMenu" }, { "menu_captured", "ShowCapturedPieces" },
             { "menu_history", "ShowMoveHistory" }, { "menu_undo", "UndoMove" },
             { "menu_custom_chess", "ShowCustomChess" }, { "menu_custom_view", "ShowCustomView" },
-            { "menu_sound", "SetAudioVolume" }, { "menu_exit", "ShowExitDialog" }
+            { "menu_exit", "ShowExitDialog" }
         };
         menuBar.menuElements = new MenuBarScript.MenuElement[bar.GetLength(0)];
         for (int i = 0; i < menuBar.menuElements.Length; i++)
