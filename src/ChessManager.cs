@@ -225,22 +225,24 @@ public class ChessManager : MonoBehaviour
 
 
                     // A captured piece gets its full scale back and returns to the destination
-                    // square of the undone move. Its side's slot counter is decremented so the
-                    // next capture reuses that slot.
+                    // square of the undone move, or for en passant to the square beside its
+                    // origin on that file. Its side's slot counter is decremented so the next
+                    // capture reuses that slot.
                     if (undoMove.PieceCaptured != null)
                     {
                         int pieceCapturedCode = (int)undoMove.PieceCaptured.IdentifierCode;
+                        string capturedSquare = undoMove.Name == Move.MoveNames.EnPassant ? undoMove.To.Name.Substring(0, 1) + undoMove.From.Name.Substring(1) : undoMove.To.Name;
 
                         pieces[undoMove.PieceCaptured.IdentifierCode].transform.localScale = new Vector3(0.9f, 0.8f, 0.9f);
 
                         if (pieceCapturedCode < 16)
                         {
-                            pieces[undoMove.PieceCaptured.IdentifierCode].transform.position = squares[undoMove.To.Name].transform.position;
+                            pieces[undoMove.PieceCaptured.IdentifierCode].transform.position = squares[capturedSquare].transform.position;
                             nbBlackPiecesCaptured--;
                         }
                         else
                         {
-                            pieces[undoMove.PieceCaptured.IdentifierCode].transform.position = squares[undoMove.To.Name].transform.position;
+                            pieces[undoMove.PieceCaptured.IdentifierCode].transform.position = squares[capturedSquare].transform.position;
                             nbWhitePiecesCaptured--;
                         }
                         if (!showCapturedPieces)
@@ -582,11 +584,12 @@ public class ChessManager : MonoBehaviour
                                     else
                                     {
                                         // The whole game is rebuilt from the start position as UCI
-                                        // long-algebraic moves. Every promotion is sent as a
-                                        // queen, whatever piece was actually chosen.
+                                        // long-algebraic moves, each promotion with the letter of
+                                        // the piece chosen.
                                         string lines = "startpos moves";
                                         foreach (Move m in Game.MoveHistory)
-                                            lines = lines + " " + m.From.Name + m.To.Name + (m.IsPromotion() ? "q" : string.Empty);
+                                            lines = lines + " " + m.From.Name + m.To.Name + (m.Name == Move.MoveNames.PromotionToKnight ? "n" : m.Name == Move.MoveNames.PromotionToBishop ? "b"
+                                                : m.Name == Move.MoveNames.PromotionToRook ? "r" : m.IsPromotion() ? "q" : string.Empty);
 
                                         Debug.Log(lines);
 
@@ -951,7 +954,7 @@ public class ChessManager : MonoBehaviour
     /// <summary>
     /// Rebuilds the square and piece lookups from the model's current board, so it must run after
     /// Game.New or Game.LoadBackup. Every animation counter and capture slot counter is reset to
-    /// zero.
+    /// zero, and a move or undo still animating is dropped.
     /// </summary>
     void InitializeGameObjects()
     {
@@ -960,6 +963,8 @@ public class ChessManager : MonoBehaviour
         eofg = false;
         count = 0;
         undoCount = 0;
+        move = null;
+        undoMove = null;
         onMove = false;
         undoOnMove = false;
         roque = false;
@@ -969,7 +974,7 @@ public class ChessManager : MonoBehaviour
         squares = new Dictionary<string, GameObject>();
         pieces = new Dictionary<Piece.PieceIdentifierCodes, GameObject>();
         // Restores every piece after a finished or abandoned game. Promoted pawns get the pawn
-        // mesh back, but the tag is restored only when it was "Queen".
+        // mesh and tag back.
         if (reset)
         {
             foreach (PiecesBehaviourScript p in GetComponentsInChildren<PiecesBehaviourScript>())
@@ -985,10 +990,7 @@ public class ChessManager : MonoBehaviour
                     {
                         q.GetComponent<MeshFilter>().mesh = meshPawn;
                         q.GetComponent<MeshCollider>().sharedMesh = meshPawn;
-                        if (q.tag.Contains("Queen")) 
-                        {
-                            q.tag = "Pawn";
-                        }
+                        q.tag = "Pawn";
                     }
                    
                 }

@@ -325,13 +325,13 @@ public class GameManager : MonoBehaviour, RealTimeMultiplayerListener
         blackTimer = 0;
         doTimer = false;
         timer = 0;
+        threeMoveRepetition = 0;
         if (Game.MoveHistory.Count > 0)
         {
             for (int i = 0; i < Game.MoveHistory.Count; i++)
             {
-                // This count is rebuilt over the whole history on every board change and is never
-                // reset here, only in StartNewLevel. A flagged move can therefore be counted again
-                // on later changes, and Update checks the running total against 3.
+                // This count is rebuilt over the whole history on every board change. A flagged
+                // move brings a position back the third time, so Update offers the draw on the first.
                 if (Game.MoveHistory[i].IsThreeMoveRepetition)
                     threeMoveRepetition++;
                 if (Game.MoveHistory[i].IsFiftyMoveDraw)
@@ -470,7 +470,7 @@ public class GameManager : MonoBehaviour, RealTimeMultiplayerListener
             // are skipped for the rest of the game.
             if (!continueDraw)
             {
-                if (threeMoveRepetition > 3)
+                if (threeMoveRepetition > 0)
                 {
                     if (!sendResult)
                     {
@@ -612,7 +612,7 @@ public class GameManager : MonoBehaviour, RealTimeMultiplayerListener
 
         // The result window type follows the same draw checks, in the same order, that Update used
         // to choose the message.
-        if (threeMoveRepetition > 3)
+        if (threeMoveRepetition > 0)
         {
             menuManager.ShowGameResult(1);
         }

@@ -454,7 +454,7 @@ public class MenuManagerScript : MonoBehaviour
 				if(touch.phase == TouchPhase.Moved) {
 					// This is the total offset since the touch began, not a per-frame delta, so
 					// the bar speeds up the further the finger travels.
-					deltaPosition = (touch.position - initialPosition) * (Screen.width / aspect.x);
+					deltaPosition = (touch.position - initialPosition) / (Screen.width / aspect.x);
 					
 					if (deltaPosition.x >= 0.0f) {
 						// The bar is clamped to the range [-60, 0]. Inside it, the bar moves by 5%

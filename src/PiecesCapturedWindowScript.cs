@@ -95,6 +95,7 @@ public class PiecesCapturedWindowScript : MenuWindowScript
         // A failed download shows defaultIcon, and nothing is sent.
         avatarIcon = defaultIcon;
       }
+      www.Dispose();
     }
     else
     {

@@ -384,8 +384,8 @@ public class PiecesFactory : MonoBehaviour
 			if (meshID == 4)
 			{				
 				// Under 4, pieces of the side opposite the current camera's colour turn 180
-				// degrees to face that camera.
-				if (((currentCamera == CameraBehaviourScript.CameraNames.White_Camera || currentCamera == CameraBehaviourScript.CameraNames.White_Camera_Ortho || currentCamera == CameraBehaviourScript.CameraNames.White_Top_Camera_Perspec || currentCamera == CameraBehaviourScript.CameraNames.White_Top_Camera_Ortho) && i > 15) || ((currentCamera == CameraBehaviourScript.CameraNames.Black_Camera || currentCamera == CameraBehaviourScript.CameraNames.Black_Camera_Ortho || currentCamera == CameraBehaviourScript.CameraNames.Black_Top_Camera_Perspec || currentCamera == CameraBehaviourScript.CameraNames.Black_Top_Camera_Ortho) && i < 16))
+				// degrees to face that camera, unless set 4 was already on and they face it.
+				if (isAlreadyAdjusted && (((currentCamera == CameraBehaviourScript.CameraNames.White_Camera || currentCamera == CameraBehaviourScript.CameraNames.White_Camera_Ortho || currentCamera == CameraBehaviourScript.CameraNames.White_Top_Camera_Perspec || currentCamera == CameraBehaviourScript.CameraNames.White_Top_Camera_Ortho) && i > 15) || ((currentCamera == CameraBehaviourScript.CameraNames.Black_Camera || currentCamera == CameraBehaviourScript.CameraNames.Black_Camera_Ortho || currentCamera == CameraBehaviourScript.CameraNames.Black_Top_Camera_Perspec || currentCamera == CameraBehaviourScript.CameraNames.Black_Top_Camera_Ortho) && i < 16)))
 				{
 						pieces[(Piece.PieceIdentifierCodes)i].transform.Rotate(new Vector3(0, 180, 0));
 				}

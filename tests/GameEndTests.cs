@@ -56,16 +56,15 @@ public class GameEndTests
         using GameRun run = new GameRun();
         File.WriteAllText(run.PathOf("Options.chess"), HumanGame);
         run.SaveGame("Human", "g1f3 g8f6 f3g1 f6g8 g1f3 g8f6 f3g1");
-        // Ng8 brings back the start position a third time; the game counts the repeated moves and
-        // shows the draw two plies later.
-        string output = run.Play("wait 3", "tap f6", "tap g8", "wait 1.5", "tap g1", "tap f3", "wait 1.5", "tap g8", "tap f6", "wait 3",
-            "screen", "press Continue", "wait 1.5", "tap f3", "tap g1", "wait 2.5", "screen", "board");
+        // Ng8 brings back the start position a third time, and the draw shows at once.
+        string output = run.Play("wait 3", "tap f6", "tap g8", "wait 3",
+            "screen", "press Continue", "wait 1.5", "tap g1", "tap f3", "wait 2.5", "screen", "board");
 
         string[] screens = GameRun.After(output, "screen").ToArray();
         Assert.Contains("box \"Draw by threefold repetition. No Players win!\"", screens[0]);
         Assert.Contains("button \"Continue\"", screens[0]);
         Assert.DoesNotContain("Game Result", screens[1]);
         Assert.Contains("[menu_undo]", screens[1]);
-        Assert.Contains("g1=White_Knight_B ", GameRun.After(output, "board")[0]);
+        Assert.Contains("f3=White_Knight_B ", GameRun.After(output, "board")[0]);
     }
 }

@@ -104,5 +104,16 @@ public class PlayTests
         Assert.Contains("off the board:\n", board + "\n");
         Assert.DoesNotContain("icon_BlackPawn4", screens[1]);
         Assert.DoesNotContain("2. exd5", screens[1]);
+
+        // A restart while an undo still moves its piece (Bxb7 back to g2) starts from the start position.
+        using GameRun restart = new GameRun();
+        File.WriteAllText(restart.PathOf("Options.chess"), HumanGame);
+        restart.SaveGame("Human", "g2g3 h7h6 f1g2 h6h5 g2b7");
+        string restarted = restart.Play("wait 3", "press menu_undo", "wait 0.3", "key r", "wait 2", "board");
+
+        string newBoard = GameRun.After(restarted, "board")[0];
+        Assert.Contains("f1=White_Bishop_W ", newBoard);
+        Assert.Contains("g2=White_Pawn_g ", newBoard);
+        Assert.Contains("b7=Black_Pawn_b ", newBoard);
     }
 }

@@ -19,15 +19,17 @@ public class RulesTests
     }
 
     [Fact]
-    public void EnPassantTakesThePawnOffTheBoard()
+    public void EnPassantTakesThePawnOffTheBoardAndUndoPutsItBack()
     {
         using GameRun run = Replayed("e2e4", "a7a6", "e4e5", "d7d5");
-        string output = run.Play("wait 3", "tap e5", "tap d6", "wait 2", "board");
+        string output = run.Play("wait 3", "tap e5", "tap d6", "wait 2", "board", "press menu_undo", "wait 2", "board");
 
-        string board = GameRun.After(output, "board")[0];
-        Assert.Contains("d6=White_Pawn_e", board);
-        Assert.Contains("d5=- e5=-", board);
-        Assert.Contains("Black_Pawn_d", Line(board, "off the board:"));
+        List<string> boards = GameRun.After(output, "board");
+        Assert.Contains("d6=White_Pawn_e", boards[0]);
+        Assert.Contains("d5=- e5=-", boards[0]);
+        Assert.Contains("Black_Pawn_d", Line(boards[0], "off the board:"));
+        Assert.Contains("d6=- ", boards[1]);
+        Assert.Contains("d5=Black_Pawn_d e5=White_Pawn_e", boards[1]);
     }
 
     [Fact]

@@ -61,7 +61,7 @@ namespace UnityEngine
     }
 
     // Reads file URLs (and plain paths) from disk at once; there is no network.
-    public class WWW
+    public class WWW : IDisposable
     {
         public WWW(string url)
         {
@@ -103,6 +103,11 @@ namespace UnityEngine
                 t.LoadImage(bytes);
                 return t;
             }
+        }
+
+        // The bytes are read at once and held by no native handle, so there is nothing to free.
+        public void Dispose()
+        {
         }
     }
 

@@ -40,6 +40,11 @@ namespace UnityEngine
             return new Vector2(a.x * d, a.y * d);
         }
 
+        public static Vector2 operator /(Vector2 a, float d)
+        {
+            return new Vector2(a.x / d, a.y / d);
+        }
+
         // Approximate, as the engine's: equal when closer than 1e-5.
         public static bool operator ==(Vector2 a, Vector2 b)
         {
