@@ -1,16 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.SceneManagement;
-using UnityEngine.Networking;
-using UnityEngine.U2D;
-using UnityEngine.Playables;
-using UnityEngine.UI;
-using LChessLogic;
-
-using B = UnityEngine.GUILayout;
-using I = UnityEngine.GUI;
-using A = UnityEngine.GUILayoutOption;
-using C = System.Char;
 
 /// <summary>
 /// Base for menu windows drawn with IMGUI. Each frame the drawn rectangle moves from

@@ -1,16 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.Networking;
-using UnityEngine.U2D;
-using UnityEngine.Playables;
-using UnityEngine.UI;
-using LChessLogic;
-
-using B = UnityEngine.GUILayout;
-using I = UnityEngine.GUI;
-using A = UnityEngine.GUILayoutOption;
-using C = System.Char;
 
 /// <summary>
 /// Title banner that starts just above the top of the canvas and slides to wherever Transform sends

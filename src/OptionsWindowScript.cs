@@ -1,17 +1,6 @@
 using System;
 using System.Xml;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.Networking;
-using UnityEngine.U2D;
-using UnityEngine.Playables;
-using UnityEngine.UI;
-using LChessLogic;
-
-using B = UnityEngine.GUILayout;
-using I = UnityEngine.GUI;
-using A = UnityEngine.GUILayoutOption;
-using C = System.Char;
 
 /// <summary>
 /// Options window. The flags mirror state held by Manager. Clicks here call Manager, which is

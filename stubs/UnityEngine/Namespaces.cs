@@ -1,5 +1,5 @@
-// Stand-in of the Unity engine: UnityEvent<T0> and UnityAction<T0>, and the namespaces the scripts
-// import but use nothing from (an internal placeholder type makes each exist for them).
+// Stand-in of the Unity engine: UnityEvent<T0> and UnityAction<T0>, and the namespace MenuManagerScript
+// imports but uses nothing from (an internal placeholder type makes it exist for it).
 namespace UnityEngine.Events
 {
     public delegate void UnityAction<T0>(T0 arg0);
@@ -21,34 +21,6 @@ namespace UnityEngine.Events
 }
 
 namespace UnityEngine.SocialPlatforms
-{
-    internal static class NamespacePlaceholder
-    {
-    }
-}
-
-namespace UnityEngine.SceneManagement
-{
-    internal static class NamespacePlaceholder
-    {
-    }
-}
-
-namespace UnityEngine.Networking
-{
-    internal static class NamespacePlaceholder
-    {
-    }
-}
-
-namespace UnityEngine.U2D
-{
-    internal static class NamespacePlaceholder
-    {
-    }
-}
-
-namespace UnityEngine.Playables
 {
     internal static class NamespacePlaceholder
     {
