@@ -605,7 +605,7 @@ public class ChessManager : MonoBehaviour
                                         decimal movetime = Game.DifficultyLevel * 2 * 60 * 1000 * Game.DifficultyLevel / 16;
                                         // With Dummies, level 4 gives ceil(5) * 120000 / 40 =
                                         // 15000, then divided by 120 gives 125 ms.
-                                        if (Dummies) movetime = System.Math.Ceiling((decimal)Game.DifficultyLevel * 1.25m) * movetime / 40;
+                                        if (Dummies) movetime = System.Math.Ceiling(Game.DifficultyLevel * 1.25m) * movetime / 40;
 
                                         movetime /= Game.ClockMaxMoves;
 
@@ -923,7 +923,7 @@ public class ChessManager : MonoBehaviour
     public void SetStockFishLevel()
     {
         // 1..20
-        stockFishLevel = (decimal)Math.Ceiling((decimal)Game.DifficultyLevel * 1.25m);
+        stockFishLevel = Math.Ceiling(Game.DifficultyLevel * 1.25m);
         // 1..7
         stockFishMultiPV = 7 - Math.Floor(stockFishLevel / 5);
         if (stockFishLevel == 20)

@@ -351,14 +351,13 @@ public class GameManager : MonoBehaviour, RealTimeMultiplayerListener
 
                 if (Game.MoveHistory[i].Piece.Player.Colour == Player.PlayerColourNames.White)
                 {
-                    // Adding a value minus the total so far is the same as assigning
-                    // TimeStamp.TotalSeconds, so each side's clock is the timestamp of its latest
-                    // move, not a sum of move times.
-                    whiteTimer += (int)Game.MoveHistory[i].TimeStamp.TotalSeconds - whiteTimer;
+                    // Each side's clock is the timestamp of its latest move, not a sum of move
+                    // times.
+                    whiteTimer = (int)Game.MoveHistory[i].TimeStamp.TotalSeconds;
                 }
                 else
                 {
-                    blackTimer += (int)Game.MoveHistory[i].TimeStamp.TotalSeconds - blackTimer;
+                    blackTimer = (int)Game.MoveHistory[i].TimeStamp.TotalSeconds;
                 }
             }
             doTimer = true;
@@ -1258,14 +1257,13 @@ public class GameManager : MonoBehaviour, RealTimeMultiplayerListener
             System.Array.Copy(data, 1, b, 0, data.Length - 1);
             switch (data[0])
             {
-                case (byte)(0): // It's some data representing avatar image
-                    bool loadImageOK = opponentAvatar.LoadImage(b);
-                    if (loadImageOK)
+                case 0: // It's some data representing avatar image
+                    if (opponentAvatar.LoadImage(b))
                     {
                         menuManager.SetOpponentAvatar(iamwhite, opponentAvatar);
                     }
                     break;
-                case (byte)(1): // It's a name
+                case 1: // It's a name
                     displayNames[iamwhite ? 1 : 0] = System.Text.Encoding.UTF8.GetString(b);
                     if (!string.IsNullOrEmpty(displayNames[iamwhite ? 1 : 0]))
                     {
@@ -1294,7 +1292,6 @@ public class GameManager : MonoBehaviour, RealTimeMultiplayerListener
                         {
                             Moves moves = new Moves();
                             from.Piece.GenerateLegalMoves(moves);
-                            bool isMove = false;
                             // Only the first legal move that reaches the target square is played,
                             // so when several moves share that square the generated order decides
                             // which one is used.
@@ -1303,7 +1300,6 @@ public class GameManager : MonoBehaviour, RealTimeMultiplayerListener
                                 if (m.To == to)
                                 {
                                     Game.MakeAMove(m.Name, m.Piece, m.To);
-                                    isMove = true;
                                     break;
                                 }
                             }

@@ -772,7 +772,7 @@ public class MenuManagerScript : MonoBehaviour
         executeOnLateUpdate.Enqueue(
             () =>
             {
-                isCustomChessInUse = true; ;
+                isCustomChessInUse = true;
                 optionsWindow.boardId = gameManager.NextBoards();
                 optionsWindow.SaveOptions(setupOptionsPath);
             }

@@ -151,33 +151,31 @@ public class PieceBehaviourScript : MonoBehaviour
 			// the longer the move is; a distance of 25 lowers it by 8 units.
 			center = (transform.position + targetSquare.transform.position) * 0.5f;
 
-			float d = distance;
-
-			if(d < 10)
+			if(distance < 10)
 			{
 				center -= new Vector3(0, 2, 0);
 			}
-			else if(d < 20)
+			else if(distance < 20)
 			{
 				center -= new Vector3(0, 4, 0);
 			}
-			else if(d < 30)
+			else if(distance < 30)
 			{
 				center -= new Vector3(0, 8, 0);
 			}
-			else if(d < 40)
+			else if(distance < 40)
 			{
 				center -= new Vector3(0, 16, 0);
 			}
-			else if(d < 50)
+			else if(distance < 50)
 			{
 				center -= new Vector3(0, 24, 0);
 			}
-			else if(d < 60)
+			else if(distance < 60)
 			{
 				center -= new Vector3(0, 32, 0);
 			}
-			else if(d < 70)
+			else if(distance < 70)
 			{
 				center -= new Vector3(0, 40, 0);
 			}
@@ -292,7 +290,7 @@ public class PieceBehaviourScript : MonoBehaviour
 				
 				
 			}
-			else if ((int)piece.Player.Intellegence == (int)Player.PlayerIntellegenceNames.Human && piece.Player == Game.PlayerToPlay)
+			else if (piece.Player.Intellegence == Player.PlayerIntellegenceNames.Human && piece.Player == Game.PlayerToPlay)
 			{
 				//Desleect every other piece
 				PieceBehaviourScript[] pieces = piecesBehaviour.GetComponentsInChildren<PieceBehaviourScript>();
