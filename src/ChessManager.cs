@@ -574,10 +574,10 @@ public class ChessManager : MonoBehaviour
                                         // ClockTime is 8 minutes and ClockMaxMoves is 120: 480000
                                         // / 120 / 1000 = 4 s. The thinking indicator only appears
                                         // above 3 s.
-                                        var start = Game.ClockTime.TotalMilliseconds / Game.ClockMaxMoves / 1000;
-                                        if (start > 3)
+                                        var thinkingTime = Game.ClockTime.TotalMilliseconds / Game.ClockMaxMoves / 1000;
+                                        if (thinkingTime > 3)
                                         {
-                                            thinkingEvent.Invoke(start);
+                                            thinkingEvent.Invoke(thinkingTime);
                                         }
                                         stockfishInError = false;
                                     }
@@ -632,10 +632,10 @@ public class ChessManager : MonoBehaviour
                             else // Not stockfish
                             {
                                 Game.Think();
-                                var start = Game.ClockTime.TotalMilliseconds / Game.ClockMaxMoves / 1000;
-                                if (start > 3)
+                                var thinkingTime = Game.ClockTime.TotalMilliseconds / Game.ClockMaxMoves / 1000;
+                                if (thinkingTime > 3)
                                 {
-                                    thinkingEvent.Invoke(start);
+                                    thinkingEvent.Invoke(thinkingTime);
                                 }
                             }
                         }
@@ -759,7 +759,7 @@ public class ChessManager : MonoBehaviour
     /// </summary>
     public int UndoMove()
     {
-        int move = -1;
+        int pieceCapturedCode = -1;
 
         if (count >= 1 && !eofg)
         {
@@ -767,7 +767,7 @@ public class ChessManager : MonoBehaviour
 
             if (Game.MoveRedoList.Last.PieceCaptured!=null)
             {
-                move = (int)Game.MoveRedoList.Last.PieceCaptured.IdentifierCode;
+                pieceCapturedCode = (int)Game.MoveRedoList.Last.PieceCaptured.IdentifierCode;
             }
             undoMoves.Add(Game.MoveRedoList.Last);
             undoMovesCount++;
@@ -779,7 +779,7 @@ public class ChessManager : MonoBehaviour
 
         }
 
-        return move;
+        return pieceCapturedCode;
     }
 
     public Dictionary<string, GameObject> Squares
@@ -866,54 +866,53 @@ public class ChessManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Maps a 1..16 level onto a search depth and clock. The arguments are passed positionally, so
-    /// 120 becomes ClockMaxMoves and chessExpert becomes ClockTime in minutes. For example, level 4
-    /// gives depth 4 and 8 minutes, and level 13 gives depth 26 and 30 minutes.
+    /// Maps a 1..16 level onto a search depth and a clock of 120 moves in clockTime minutes. For
+    /// example, level 4 gives depth 4 and 8 minutes, and level 13 gives depth 26 and 30 minutes.
     /// </summary>
     void StartGame(int difficultyLevel, Player.PlayerIntellegenceNames playerWhite, Player.PlayerIntellegenceNames playerBlack)
     {
         var enablePondering = false;
-        var clockTime = 120;
+        var clockMaxMoves = 120;
 
-        var difficulty = difficultyLevel;
+        var maximumSearchDepth = difficultyLevel;
 
-        var chessExpert = 2 * difficultyLevel;
+        var clockTime = 2 * difficultyLevel;
 
         switch (difficultyLevel)
         {
             case 9:
-                difficulty = 12;
+                maximumSearchDepth = 12;
                 break;
             case 10:
-                difficulty = 15;
+                maximumSearchDepth = 15;
                 break;
             case 11:
-                difficulty = 19;
+                maximumSearchDepth = 19;
                 break;
             case 12:
-                difficulty = 22;
+                maximumSearchDepth = 22;
                 break;
             case 13:
-                chessExpert = 30;
-                difficulty = 2 * difficultyLevel;
+                clockTime = 30;
+                maximumSearchDepth = 2 * difficultyLevel;
                 break;
             case 14:
-                chessExpert = 50;
-                difficulty = 2 * difficultyLevel;
+                clockTime = 50;
+                maximumSearchDepth = 2 * difficultyLevel;
                 break;
             case 15:
-                chessExpert = 80;
-                difficulty = 2 * difficultyLevel;
+                clockTime = 80;
+                maximumSearchDepth = 2 * difficultyLevel;
                 break;
             case 16:
-                chessExpert = 120;
-                difficulty = 2 * difficultyLevel;
+                clockTime = 120;
+                maximumSearchDepth = 2 * difficultyLevel;
                 break;
             default:
                 break;
         }
 
-        StartGame(difficultyLevel, difficulty, enablePondering, clockTime, chessExpert, playerWhite, playerBlack);
+        StartGame(difficultyLevel, maximumSearchDepth, enablePondering, clockMaxMoves, clockTime, playerWhite, playerBlack);
     }
 
     /// <summary>

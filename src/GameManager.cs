@@ -385,16 +385,16 @@ public class GameManager : MonoBehaviour, RealTimeMultiplayerListener
 
             if (lastMove.PieceCaptured != null)
             {
-                int iC = (int)lastMove.PieceCaptured.IdentifierCode;
+                int pieceCapturedCode = (int)lastMove.PieceCaptured.IdentifierCode;
                 // Identifier codes below 16 are White pieces and 16 or more are Black, so a
                 // piece's index within its colour is the code minus 16.
-                if (iC < 16)
+                if (pieceCapturedCode < 16)
                 {
-                    menuManager.SetWhitePieceCaptured(iC, true);
+                    menuManager.SetWhitePieceCaptured(pieceCapturedCode, true);
                 }
                 else
                 {
-                    menuManager.SetBlackPieceCaptured(iC - 16, true);
+                    menuManager.SetBlackPieceCaptured(pieceCapturedCode - 16, true);
                 }
             }
             
@@ -575,7 +575,7 @@ public class GameManager : MonoBehaviour, RealTimeMultiplayerListener
         menuManager.ShowThinkingTimer(TimerToString(thinkingTimer, false));
     }
 
-    private string TimerToString(int t, bool bh)
+    private string TimerToString(int t, bool withHours)
     {
         // For example, t = 3725 gives 01:02:05 with hours and 02:05 without. Hours go past two
         // digits without wrapping.
@@ -585,7 +585,7 @@ public class GameManager : MonoBehaviour, RealTimeMultiplayerListener
 
         string sT = string.Empty;
 
-        if (bh)
+        if (withHours)
         {
             if (h < 10)
                 sT += "0";
@@ -683,17 +683,17 @@ public class GameManager : MonoBehaviour, RealTimeMultiplayerListener
             // empty history does nothing.
             if (moves.Count != 0 && movesCount != 0 && count != 0)
             {
-                int iC = chessManager.UndoMove();
+                int pieceCapturedCode = chessManager.UndoMove();
                 // A returned code of -1 means no capture; 0 is the white queen's rook.
-                if (iC >= 0)
+                if (pieceCapturedCode >= 0)
                 {
-                    if (iC < 16)
+                    if (pieceCapturedCode < 16)
                     {
-                        menuManager.SetWhitePieceCaptured(iC, false);
+                        menuManager.SetWhitePieceCaptured(pieceCapturedCode, false);
                     }
                     else
                     {
-                        menuManager.SetBlackPieceCaptured(iC - 16, false);
+                        menuManager.SetBlackPieceCaptured(pieceCapturedCode - 16, false);
                     }
                 }
                 count--;
@@ -761,14 +761,14 @@ public class GameManager : MonoBehaviour, RealTimeMultiplayerListener
             // as in Update.
             foreach (Piece.PieceIdentifierCodes pI in System.Enum.GetValues(typeof(Piece.PieceIdentifierCodes)))
             {
-                int iC = (int)pI;
-                if (iC < 16)
+                int pieceCode = (int)pI;
+                if (pieceCode < 16)
                 {
-                    menuManager.SetWhitePieceCaptured(iC, false);
+                    menuManager.SetWhitePieceCaptured(pieceCode, false);
                 }
                 else
                 {
-                    menuManager.SetBlackPieceCaptured(iC - 16, false);
+                    menuManager.SetBlackPieceCaptured(pieceCode - 16, false);
                 }
             }
 
