@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Job 8: the result window after a checkmate, a stalemate and a threefold repetition, and its
+// The result window after a checkmate, a stalemate and a threefold repetition, and its
 // New Game, Restart Level and Continue buttons.
 public class GameEndTests
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs 4, 5 and 6: levels from the main menu and their restart, the options window and its file,
+// Levels from the main menu and their restart, the options window and its file,
 // and the view in a human-vs-human game.
 public class MenuTests
 {

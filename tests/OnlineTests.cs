@@ -2,7 +2,7 @@ using System.Diagnostics;
 using System.Threading;
 using Xunit;
 
-// Job 12: two running copies sign in, meet in a room on 127.0.0.1 and play each other.
+// Two running copies sign in, meet in a room on 127.0.0.1 and play each other.
 public class OnlineTests
 {
     [Fact]

@@ -3,8 +3,8 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Jobs 2, 3 and 7: moving a piece by taps, the computer's answer with each engine and the thinking
-// window's button, and undo.
+// Moving a piece by taps, the computer's answer with each engine and the thinking window's button,
+// and undo.
 public class PlayTests
 {
     // A human-vs-human game that doesn't turn the view, so taps can follow each other quickly.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using Xunit;
 
-// Jobs 13 to 16: the interstitial after a result, the autosaved game, quitting and the sound.
+// The interstitial after a result, the autosaved game, quitting and the sound.
 public class SessionTests
 {
     [Fact]

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using System.IO;
 using Xunit;
 
-// Job 9: the move history and captured-pieces windows from the menu bar; job 10: the custom chess
-// window; job 11: the custom view window and the camera's touches.
+// The move history and captured-pieces windows from the menu bar, the custom chess window, and the
+// custom view window and the camera's touches.
 public class WindowTests
 {
     [Fact]
@@ -72,7 +72,7 @@ public class WindowTests
     }
 }
 
-// Job 9: the menu bar slides with Tab and with a drag from the left edge, and closes by itself 30 s
+// The menu bar slides with Tab and with a drag from the left edge, and closes by itself 30 s
 // after the start; alone in its class so that its long wait runs beside the other tests.
 public class MenuBarTests
 {
